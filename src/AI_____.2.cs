@@ -296,7 +296,7 @@ public class AI_狂热巨尸 : MonoBehaviour
             {
                 if (!(查询.transform.position.x <= Data.transform.position.x))return false; 
             }
-            if (查询.单位类型_碰撞类型 != 单位类型_碰撞.同层 && 查询.单位类型_碰撞类型 != 单位类型_碰撞.飘浮 && 查询.单位类型_碰撞类型 != 单位类型_碰撞.埋地) return false;
+            if (查询.单位类型_碰撞类型 != 单位类型_碰撞.地面 && 查询.单位类型_碰撞类型 != 单位类型_碰撞.飘浮 && 查询.单位类型_碰撞类型 != 单位类型_碰撞.埋地) return false;
             return true;
         }
         return false;

@@ -407,7 +407,7 @@ public class AI_普通僵尸 : MonoBehaviour
             {
                 if (!(查询.transform.position.x <= Data.transform.position.x))return false; 
             }
-            if (查询.单位类型_碰撞类型 != 单位类型_碰撞.同层 && 查询.单位类型_碰撞类型 != 单位类型_碰撞.飘浮) return false;
+            if (查询.单位类型_碰撞类型 != 单位类型_碰撞.地面 && 查询.单位类型_碰撞类型 != 单位类型_碰撞.飘浮) return false;
                 return true;
         }
         return false;

@@ -60,7 +60,7 @@ public class AI_寒冰射手子弹 : MonoBehaviour
             {
                 return false;
             }
-            if (Data_.单位类型_碰撞类型 != 单位类型_碰撞.陆地 && Data_.单位类型_碰撞类型 != 单位类型_碰撞.飘浮)
+            if (Data_.单位类型_碰撞类型 != 单位类型_碰撞.地面 && Data_.单位类型_碰撞类型 != 单位类型_碰撞.飘浮)
             {
                 return false;
             }
