@@ -177,6 +177,7 @@ public class AI_卷心菜投手 : MonoBehaviour
                     }
                     zd.高度 = Data.高度 + 1.2f * Data.尺寸;
                     zd.攻击力 = 攻击力 * Data.倍数_攻击力;
+                    zd.生命值 = 子弹生命值;
                     zd.尺寸 = Data.尺寸 * 1.2f;
                     zd.阵营 = Data.阵营;
                     zd.方向 = Data.方向;
