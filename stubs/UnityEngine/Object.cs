@@ -22,17 +22,16 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject copy = Copy(source, null, map);
+            GameObject copy = Copy(original, null, map);
             foreach (Component c in map.Values.OfType<Component>().ToList())
             {
                 Repoint(c, map);
             }
             copy.transform.position = position;
-            return (T)map[original];
+            return copy;
         }
 
         static GameObject Copy(GameObject source, Transform parent, Dictionary<object, object> map)

@@ -9,7 +9,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
@@ -50,7 +49,7 @@ namespace UnityEngine
     {
         static readonly System.Random source = new System.Random(0);
         /// <summary> The int form leaves out max; the float form takes it in. </summary>
-        public static int Range(int min, int max) => max > min ? source.Next(min, max) : min;
+        public static int Range(int min, int max) => source.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * (float)source.NextDouble();
     }
 
