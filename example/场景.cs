@@ -262,7 +262,7 @@ public static class 场景
         {
             IEnumerable<string> 单位 = Find.Data单位集(路).Where(o => o).OrderBy(o => o.transform.position.x).Select(o => o.GetComponent<Data_单位属性>())
                 .Select(d => $"{d.gameObject.name} x={d.transform.position.x:F2} 生命值={d.生命值:F0} 防具={d.防具生命值:F0} {d.当前动画}");
-            行.Add($"{路}路 " + string.Join(" · ", 单位));
+            行.Add(($"{路}路 " + string.Join(" · ", 单位)).TrimEnd());
         }
         行.Add($"阳光×{数("阳光")} 投射物×{数("投射物")} 掉落物×{数("掉落物")}");
         return string.Join(Environment.NewLine, 行);
