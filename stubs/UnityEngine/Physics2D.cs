@@ -43,10 +43,11 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore) ignored.Add(pair);
-            else ignored.Remove(pair);
+            if (ignore) ignored.Add(Pair(layer1, layer2));
+            else ignored.Remove(Pair(layer1, layer2));
         }
+
+        static (int, int) Pair(int layer1, int layer2) => (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
 
         /// <summary> Pairs that start to overlap get OnTriggerEnter2D, pairs that stop (or lose a side) OnTriggerExit2D. </summary>
         internal static void Step()
@@ -57,8 +58,7 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    int l1 = all[i].gameObject.layer, l2 = all[j].gameObject.layer;
-                    if (!ignored.Contains((Math.Min(l1, l2), Math.Max(l1, l2))) && Overlap(all[i], all[j]))
+                    if (!ignored.Contains(Pair(all[i].gameObject.layer, all[j].gameObject.layer)) && Overlap(all[i], all[j]))
                     {
                         now.Add((all[i], all[j]));
                     }
