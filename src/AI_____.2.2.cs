@@ -269,7 +269,7 @@ public class AI_麦霸僵尸 : MonoBehaviour
     {
         // Transitions read 播放动画 (the clip actually playing) and write 当前动画, so each change takes
         // effect on the next frame.
-        if (播放动画 == "stand" && 闲置移动)
+        if (播放动画 == "stand" && 闲置移动 && !Data.无法移动)
         {
             Data.当前动画 = "walk";
         }

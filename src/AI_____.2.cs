@@ -220,7 +220,7 @@ public class AI_狂热巨尸 : MonoBehaviour
     {
         // The unit cannot walk until the cooldown is full, so it stands still for a while after
         // each swing.
-        if (播放动画 == "stand" && 闲置移动 && 攻击冷却 >= 攻击冷却_上限)
+        if (播放动画 == "stand" && 闲置移动 && !Data.无法移动 && 攻击冷却 >= 攻击冷却_上限)
         {
             Data.当前动画 = "walk";
         }

@@ -331,16 +331,15 @@ public class AI_普通僵尸 : MonoBehaviour
 
     private void 移动()
     {
-        // An idle unit starts walking whenever 闲置移动 is set.
-        if (播放动画 == "stand" && 闲置移动)
+        // An idle unit starts walking whenever 闲置移动 is set and it is free to move.
+        if (播放动画 == "stand" && 闲置移动 && !Data.无法移动)
         {
             Data.当前动画 = "walk";
         }
 
         if (播放动画 == "walk" || 播放动画 == "run")
         {
-            // Blocked movement drops the unit back to stand. On the next frame the stand-to-walk
-            // rule above may switch it back again.
+            // Blocked movement drops the unit back to stand, where it stays while blocked.
             if (Data.无法移动)
             {
                 Data.当前动画 = "stand";

@@ -243,7 +243,7 @@ public class AI_搏击僵尸 : MonoBehaviour
     {
         // Standing changes back to walking only once the cooldown reaches its limit, so a unit
         // pauses after each punch.
-        if (播放动画 == "stand" && 闲置移动 && 攻击冷却 >= 攻击冷却_上限)
+        if (播放动画 == "stand" && 闲置移动 && !Data.无法移动 && 攻击冷却 >= 攻击冷却_上限)
         {
             Data.当前动画 = "walk";
         }

@@ -300,7 +300,7 @@ public class AI_报纸僵尸 : MonoBehaviour
         // later.
         if (播放动画 == "stand" || 播放动画 == "stand_bz")
         {
-            if (闲置移动)
+            if (闲置移动 && !Data.无法移动)
             {
                 Data.当前动画 = "walk";
             }

@@ -170,6 +170,12 @@ public class 任务Tests : 场景测试
     {
         命令("卡牌 1", "格子 3 1", "卡牌 8", "格子 3 3");
         Data_单位属性 花 = 单位(3, "向日葵"), 僵尸 = 单位(3, "路障僵尸");
+        僵尸.无法移动 = true;
+        Host.Frame();
+        float x = 僵尸.transform.position.x;
+        命令("等 1");
+        Assert.Equal(x, 僵尸.transform.position.x);
+        僵尸.无法移动 = false;
         直到(() => 花.生命值 < 300, 8);
         Assert.True(僵尸.transform.position.x < 2);
         伤害(僵尸, 400);
