@@ -14,12 +14,13 @@ public class UI_地图格子 : MonoBehaviour
     void Update(){
     }
     /// <summary>
-    /// Placing spawns the unit, resets cooldown and charges sun, but leaves the card selected.
+    /// Placing spawns the unit, resets cooldown and charges sun, but leaves the card selected. The
+    /// card places again only once its cooldown is full and the sun covers its price.
     /// </summary>
     public void 点击(){ 
         if(Find.Data游戏UI().当前选择卡牌 !=null){ 
             if(Find.Data游戏UI().当前选择卡牌.类型 == 卡牌类型.单位 && 条件判断() == true){
-                if(Find.Data游戏UI().当前选择卡牌.生成单位){
+                if(Find.Data游戏UI().当前选择卡牌.生成单位 && Find.Data游戏UI().当前选择卡牌.冷却时间>=Find.Data游戏UI().当前选择卡牌.冷却时间上限 && int.Parse(Find.Data游戏UI().阳光值)>=Find.Data游戏UI().当前选择卡牌.价格){
                     List<AudioClip> 音效 = Find.Data游戏UI().当前选择卡牌.放置音效;
                     if(音效.Count>0){
                         输出.音效(音效[UnityEngine.Random.Range(0,音效.Count)]);

@@ -47,16 +47,21 @@ public class 任务Tests : 场景测试
     }
 
     [Fact]
-    public void 种植_放下所选单位_扣阳光_重置冷却_占用的格子拒绝()
+    public void 种植_放下所选单位_扣阳光_重置冷却_冷却中阳光不足或格子占用都拒绝()
     {
         命令("卡牌 2", "格子 3 4");
         Data_单位属性 射手 = 单位(3, "豌豆射手");
         Assert.Equal(new Vector2(4, -3.25f), (Vector2)射手.transform.position);
         Assert.Equal("400", UI.阳光值);
         Assert.True(场景.卡牌[1].冷却时间 < 0.1f);
-        命令("格子 3 4");
+        命令("格子 3 5");
+        Assert.Single(Find.Data单位集(3));
+        命令("等 3", "格子 3 4");
         Assert.Single(Find.Data单位集(3));
         Assert.Equal("400", UI.阳光值);
+        UI.阳光值 = "99";
+        命令("格子 3 5");
+        Assert.Single(Find.Data单位集(3));
     }
 
     [Fact]

@@ -12,7 +12,7 @@ public class 规则Tests : 场景测试
         命令("卡牌 5", "格子 1 1");
         单位(1, "坚果墙").是南瓜罩类植物 = true;
         场景.卡牌[4].容器植物 = true;
-        命令("格子 1 1");
+        命令("等 3", "格子 1 1");
         Assert.Single(Find.Data单位集(1));
         命令("卡牌 2", "格子 1 1");
         Assert.Equal(2, Find.Data单位集(1).Count);
