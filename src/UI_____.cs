@@ -47,19 +47,17 @@ public class UI_地图格子 : MonoBehaviour
                             if(Find.Data游戏UI().参数_生命值.text != ""){
                                 // Entered health is added on top of the critical threshold. An
                                 // entry of 100 with a threshold of 20 gives 120.
-                                属性.生命值_上限 = int.Parse(Find.Data游戏UI().参数_生命值.text)+属性.生命值_临界点;
-                                属性.生命值 = int.Parse(Find.Data游戏UI().参数_生命值.text)+属性.生命值_临界点;
+                                属性.生命值_上限 = float.Parse(Find.Data游戏UI().参数_生命值.text)+属性.生命值_临界点;
+                                属性.生命值 = float.Parse(Find.Data游戏UI().参数_生命值.text)+属性.生命值_临界点;
                             }
                             if(Find.Data游戏UI().参数_攻击倍数.text != ""){
-                                // Multipliers are parsed as integers, so fractional input fails to
-                                // parse.
-                                属性.倍数_攻击力 = int.Parse(Find.Data游戏UI().参数_攻击倍数.text);
+                                属性.倍数_攻击力 = float.Parse(Find.Data游戏UI().参数_攻击倍数.text);
                             }
                             if(Find.Data游戏UI().参数_攻击速度倍数.text != ""){
-                                属性.倍数_攻击速度 = int.Parse(Find.Data游戏UI().参数_攻击速度倍数.text);
+                                属性.倍数_攻击速度 = float.Parse(Find.Data游戏UI().参数_攻击速度倍数.text);
                             }
                             if(Find.Data游戏UI().参数_移动速度倍数.text != ""){
-                                属性.倍数_移动速度 = int.Parse(Find.Data游戏UI().参数_移动速度倍数.text);
+                                属性.倍数_移动速度 = float.Parse(Find.Data游戏UI().参数_移动速度倍数.text);
                             }
                         }
                     }
