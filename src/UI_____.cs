@@ -69,21 +69,21 @@ public class UI_地图格子 : MonoBehaviour
     }
      
     /// <summary>
-    /// Checks occupants of this tile's lane. With no occupying building, placement is always
-    /// allowed.
+    /// A lawn-only card needs a lawn tile. Then checks occupants of this tile's lane; with no
+    /// occupying building, placement is allowed.
     /// </summary>
     bool 条件判断(){ 
 
         if(Find.Data游戏UI().当前选择卡牌 != null){
             UI_卡牌框 当前卡牌 = Find.Data游戏UI().当前选择卡牌;
+            if(当前卡牌.种植在任意格子上 == false && 当前卡牌.种植在草地上 && 类型 != 地图格子类型.草坪){
+                return false;
+            }
             List<GameObject> 单位集合 =  Find.Data单位集(编号);
             for(int i=0;i<单位集合.Count;i++){
                 if(目标判断_占格单位(单位集合[i]) == true){
                     Data_单位属性 属性 = 单位集合[i].GetComponent<Data_单位属性>();
 
-                    if(当前卡牌.种植在任意格子上 == false && 当前卡牌.种植在草地上 && 类型 != 地图格子类型.草坪){
-                        return false;
-                    }
                     if(当前卡牌.种植在空格子上){
                         if(当前卡牌.种植在容器植物上 == true && 属性.是南瓜罩类植物 == false){
                             return false;

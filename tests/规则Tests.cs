@@ -7,7 +7,7 @@ using Xunit;
 public class 规则Tests : 场景测试
 {
     [Fact]
-    public void 种植条件_南瓜罩类植物里可种_容器植物不能叠在容器上()
+    public void 种植条件_南瓜罩类植物里可种_容器植物不能叠在容器上_草地卡只种草坪()
     {
         命令("卡牌 5", "格子 1 1");
         单位(1, "坚果墙").是南瓜罩类植物 = true;
@@ -16,6 +16,9 @@ public class 规则Tests : 场景测试
         Assert.Single(Find.Data单位集(1));
         命令("卡牌 2", "格子 1 1");
         Assert.Equal(2, Find.Data单位集(1).Count);
+        场景.格子[1, 0].类型 = 地图格子类型.泳池;
+        命令("等 3", "格子 2 1");
+        Assert.Empty(Find.Data单位集(2));
     }
 
     [Fact]
