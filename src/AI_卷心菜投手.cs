@@ -32,7 +32,7 @@ public class AI_卷心菜投手 : MonoBehaviour
     {
         Data.当前动画 = "stand";
 
-        Data.Data_Arm.AddDBEventListener("frameEvent", 事件监听);
+        Data.Data_Arm.AddDBEventListener(EventObject.FRAME_EVENT, 事件监听);
     }
     private void Update()
     {

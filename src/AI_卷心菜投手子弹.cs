@@ -27,7 +27,7 @@ public class AI_卷心菜投手子弹 : MonoBehaviour
 
     private void Start()
     {
-        Data.Data_Arm.AddDBEventListener("complete", 动画结束);
+        Data.Data_Arm.AddDBEventListener(EventObject.COMPLETE, 动画结束);
         Data.Data_Arm.animation.Play("zd_stand", -1);
     }
     private void Update()

@@ -17,7 +17,7 @@ public class AI_寒冰射手子弹 : MonoBehaviour
     {
         // Every completed animation reaches 动画结束, including loops of zd_stand. Only the 击中 flag
         // set at death turns a completion into destruction.
-        Data.Data_Arm.AddDBEventListener("complete", new ListenerDelegate<EventObject>(动画结束));
+        Data.Data_Arm.AddDBEventListener(EventObject.COMPLETE, 动画结束);
         Data.Data_Arm.animation.Play("zd_stand");
     }
     void Update()

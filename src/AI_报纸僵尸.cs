@@ -32,7 +32,7 @@ public class AI_报纸僵尸 : MonoBehaviour
         Data.当前动画 = "stand";
 
         // 报纸僵尸动画事件
-        Data.Data_Arm.AddDBEventListener("frameEvent", 事件监听);
+        Data.Data_Arm.AddDBEventListener(EventObject.FRAME_EVENT, 事件监听);
     }
     void Update()
     {

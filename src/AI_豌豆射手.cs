@@ -44,7 +44,7 @@ public class AI_豌豆射手 : MonoBehaviour
         // 初始角色动画设置
         Data.当前动画 = "stand";
         // Frame events from the armature drive the projectile spawn and the return to "stand".
-        Data.Data_Arm.AddDBEventListener("frameEvent", 事件监听);
+        Data.Data_Arm.AddDBEventListener(DragonBones.EventObject.FRAME_EVENT, 事件监听);
     }
 
     private void Update()

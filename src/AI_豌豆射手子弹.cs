@@ -18,8 +18,8 @@ public class AI_豌豆射手子弹 : MonoBehaviour
 
     private void Start()
     {
-        // The "complete" listener lets the pea be destroyed only after the zd_death clip finishes.
-        Data.Data_Arm.AddDBEventListener("complete", 动画结束);
+        // The complete listener lets the pea be destroyed only after the zd_death clip finishes.
+        Data.Data_Arm.AddDBEventListener(DragonBones.EventObject.COMPLETE, 动画结束);
         Data.Data_Arm.animation.Play("zd_stand", -1);
     }
 

@@ -60,7 +60,7 @@ public class AI_麦霸僵尸 : MonoBehaviour
     {
         // 初始角色动画设置
         Data.当前动画 = "stand";
-        Data.Data_Arm.AddDBEventListener("frameEvent", 事件监听);
+        Data.Data_Arm.AddDBEventListener(DragonBones.EventObject.FRAME_EVENT, 事件监听);
     }
 
     /// <summary>
