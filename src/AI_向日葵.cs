@@ -52,12 +52,10 @@ public class AI_向日葵 : MonoBehaviour
         {
             播放动画 = Data.当前动画;
 
-            int 变种 = 0;
-
-            // The variant is always 0, so the clips are "stand0" and "sun0".
+            // The clips are "stand0" and "sun0".
             Data.Data_Arm.animation.FadeIn
                 (
-                    播放动画 + 变种,
+                    播放动画 + "0",
                     -1,
                     -1, 
                     0, 

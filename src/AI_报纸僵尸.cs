@@ -173,8 +173,7 @@ public class AI_报纸僵尸 : MonoBehaviour
                 }
                 Data.当前动画 = "fn";
 
-                GameObject Clone;
-                Clone = Instantiate(防具效果, new Vector2(transform.position.x + 0.2f * Data.方向, transform.position.y), Quaternion.identity);
+                GameObject Clone = Instantiate(防具效果, new Vector2(transform.position.x + 0.2f * Data.方向, transform.position.y), Quaternion.identity);
                 Clone.transform.localScale = new Vector3(Data.尺寸 * Data.方向, Data.尺寸, 1);
                 if (报纸音效.Count > 0)
                 {
@@ -321,8 +320,7 @@ public class AI_报纸僵尸 : MonoBehaviour
     }
     void 事件监听(string type, EventObject eventObject)
     {
-        string Message = eventObject.name;
-        switch (Message)
+        switch (eventObject.name)
         {
             // The animation data sends DEATH, and only this frame event ever removes the object.
             case "DEATH":

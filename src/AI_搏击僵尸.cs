@@ -140,14 +140,14 @@ public class AI_搏击僵尸 : MonoBehaviour
         if (播放动画 != Data.当前动画)
         {
             播放动画 = Data.当前动画;
-            int i = 0;
+            int 变种 = 0;
             switch (播放动画)
             {
                 // Attack clips are picked at random between suffix 0 and 1. Every other state
                 // plays its name plus "0", so each clip must exist with that suffix.
-                case "attack": i = Random.Range(0, 2); break;
+                case "attack": 变种 = Random.Range(0, 2); break;
             }
-            Data.Data_Arm.animation.FadeIn(播放动画 + i);
+            Data.Data_Arm.animation.FadeIn(播放动画 + 变种);
         }
     }
     void 动画速度()

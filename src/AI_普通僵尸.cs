@@ -250,9 +250,8 @@ public class AI_普通僵尸 : MonoBehaviour
         if (播放动画 != Data.当前动画)
         {
             播放动画 = Data.当前动画;
-            int A = 0;
             // Clip names carry a numeric suffix, so "walk" plays the clip "walk0".
-            Data.Data_Arm.animation.FadeIn(播放动画 + A.ToString());
+            Data.Data_Arm.animation.FadeIn(播放动画 + "0");
         }
     }
     private void 动画速度()

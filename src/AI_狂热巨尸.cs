@@ -140,10 +140,9 @@ public class AI_狂热巨尸 : MonoBehaviour
         if (播放动画 != Data.当前动画)
         {
             播放动画 = Data.当前动画;
-            int A = 0;
             // Every animation change stops movement until the next WALK_GO event.
             移动速率 = 0;
-            Data.Data_Arm.animation.FadeIn(播放动画 + A.ToString());
+            Data.Data_Arm.animation.FadeIn(播放动画 + "0");
         }
     }
     private void 动画速度()

@@ -159,7 +159,7 @@ public class AI_窝瓜 : MonoBehaviour
         {
             // Moves 5% of the remaining distance each frame, so the approach is frame-rate
             // dependent and slows as it nears 落点, e.g. 1.0 left becomes 0.95.
-            transform.position = Vector2.Lerp((Vector2)transform.position, 落点, 0.05f);
+            transform.position = Vector2.Lerp(transform.position, 落点, 0.05f);
         }
     }
 

@@ -103,10 +103,9 @@ public class AI_豌豆射手 : MonoBehaviour
         if (播放动画 != Data.当前动画)
         {
             播放动画 = Data.当前动画;
-            int e = 0;
             // Appends the suffix 0, so the armature must contain clips named "stand0" and
             // "attack0".
-            Data.Data_Arm.animation.FadeIn(播放动画 + e.ToString(), -1, -1, 0, null, DragonBones.AnimationFadeOutMode.SameLayerAndGroup);
+            Data.Data_Arm.animation.FadeIn(播放动画 + "0", -1, -1, 0, null, DragonBones.AnimationFadeOutMode.SameLayerAndGroup);
         }
     }
 

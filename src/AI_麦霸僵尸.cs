@@ -306,22 +306,19 @@ public class AI_麦霸僵尸 : MonoBehaviour
                 // its swing harmlessly.
                 if (Data.生命值 > Data.生命值_临界点)
                 {
-                    if (Data.生命值 > Data.生命值_临界点)
+                    Data.目标 = null;
+                    List<GameObject> Data1 = Find.Data单位集(Data.编号);
+                    Data1.AddRange(Find.Data单位集(Data.编号 + 1));
+                    Data1.AddRange(Find.Data单位集(Data.编号 - 1));
+                    for (int i = 0; i < Data1.Count; i++)
                     {
-                        Data.目标 = null;
-                        List<GameObject> Data1 = Find.Data单位集(Data.编号);
-                        Data1.AddRange(Find.Data单位集(Data.编号 + 1));
-                        Data1.AddRange(Find.Data单位集(Data.编号 - 1));
-                        for (int i = 0; i < Data1.Count; i++)
+                        // The hit uses 1.2× the targeting range, so a target that steps
+                        // slightly away during the swing is still struck. Every enemy in the
+                        // three lanes within that range is hit.
+                        if (判断_目标条件2(Data1[i]))
                         {
-                            // The hit uses 1.2× the targeting range, so a target that steps
-                            // slightly away during the swing is still struck. Every enemy in the
-                            // three lanes within that range is hit.
-                            if (判断_目标条件2(Data1[i]))
-                            {
-                                输出.伤害(gameObject, Data1[i].gameObject, 攻击力, 攻击类型_伤害类型, 攻击类型_武器类型);
-                                输出.状态(Data1[i].gameObject, 单位类型_状态.受到伤害, 0.25f);
-                            }
+                            输出.伤害(gameObject, Data1[i], 攻击力, 攻击类型_伤害类型, 攻击类型_武器类型);
+                            输出.状态(Data1[i], 单位类型_状态.受到伤害, 0.25f);
                         }
                     }
                 }

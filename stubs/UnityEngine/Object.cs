@@ -107,7 +107,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         internal bool InScene => !destroyed && !transform.root.gameObject.prefab;
 
         public T AddComponent<T>() where T : Component, new()
