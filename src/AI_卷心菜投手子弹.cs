@@ -120,10 +120,10 @@ public class AI_卷心菜投手子弹 : MonoBehaviour
         {
             if (判断_目标条件(collision.transform.parent.gameObject))
             {
-                Data_单位属性 Col = collision.transform.parent.GetComponent<Data_单位属性>();
+                Data_单位属性 data = collision.transform.parent.GetComponent<Data_单位属性>();
 
-                输出.伤害(gameObject, Col.gameObject, Data.攻击力, Data.攻击类型_伤害类型, Data.攻击类型_武器类型);
-                输出.状态(Col.gameObject, 单位类型_状态.受到伤害, 0.25f);
+                输出.伤害(gameObject, data.gameObject, Data.攻击力, Data.攻击类型_伤害类型, Data.攻击类型_武器类型);
+                输出.状态(data.gameObject, 单位类型_状态.受到伤害, 0.25f);
 
                 // The projectile is spent after one hit.
                 Data.生命值 = 0;

@@ -61,14 +61,14 @@ public class AI_报纸僵尸 : MonoBehaviour
         {
             Data.临界点 = 1;
             Data.Data_Arm.armature.GetSlot("右胳膊").displayIndex = 1;// 显示断肢
-            DragonBones.Slot Slot_ = Data.Data_Arm.armature.GetSlot("右小胳膊");// 隐藏小胳膊
-            Slot_.displayIndex = -1;
+            DragonBones.Slot 右小胳膊 = Data.Data_Arm.armature.GetSlot("右小胳膊");// 隐藏小胳膊
+            右小胳膊.displayIndex = -1;
             // Setting displayController to none keeps the animation from switching the hidden slot
             // back on.
-            Slot_.displayController = "none";
-            DragonBones.Slot Slot__ = Data.Data_Arm.armature.GetSlot("右手");// 隐藏小胳膊
-            Slot__.displayIndex = -1;
-            Slot__.displayController = "none";
+            右小胳膊.displayController = "none";
+            DragonBones.Slot 右手 = Data.Data_Arm.armature.GetSlot("右手");// 隐藏手
+            右手.displayIndex = -1;
+            右手.displayController = "none";
 
             if (断肢音效.Count > 0)
             {
@@ -95,21 +95,21 @@ public class AI_报纸僵尸 : MonoBehaviour
             // Losing the head also zeroes the paper, which triggers the armour-break block below
             // within the same frame.
             Data.防具生命值 = 0;
-            DragonBones.Slot Slot_1 = Data.Data_Arm.armature.GetSlot("头部"); // 隐藏所有头部部件
-            Slot_1.displayIndex = -1;
-            Slot_1.displayController = "none";
-            DragonBones.Slot Slot_2 = Data.Data_Arm.armature.GetSlot("嘴");
-            Slot_2.displayIndex = -1;
-            Slot_2.displayController = "none";
-            DragonBones.Slot Slot_3 = Data.Data_Arm.armature.GetSlot("眼镜");
-            Slot_3.displayIndex = -1;
-            Slot_3.displayController = "none";
-            DragonBones.Slot Slot_4 = Data.Data_Arm.armature.GetSlot("头发");
-            Slot_4.displayIndex = -1;
-            Slot_4.displayController = "none";
-            DragonBones.Slot Slot_5 = Data.Data_Arm.armature.GetSlot("眉毛");
-            Slot_5.displayIndex = -1;
-            Slot_5.displayController = "none";
+            DragonBones.Slot 头部 = Data.Data_Arm.armature.GetSlot("头部"); // 隐藏所有头部部件
+            头部.displayIndex = -1;
+            头部.displayController = "none";
+            DragonBones.Slot 嘴 = Data.Data_Arm.armature.GetSlot("嘴");
+            嘴.displayIndex = -1;
+            嘴.displayController = "none";
+            DragonBones.Slot 眼镜 = Data.Data_Arm.armature.GetSlot("眼镜");
+            眼镜.displayIndex = -1;
+            眼镜.displayController = "none";
+            DragonBones.Slot 头发 = Data.Data_Arm.armature.GetSlot("头发");
+            头发.displayIndex = -1;
+            头发.displayController = "none";
+            DragonBones.Slot 眉毛 = Data.Data_Arm.armature.GetSlot("眉毛");
+            眉毛.displayIndex = -1;
+            眉毛.displayController = "none";
 
 
 
@@ -142,21 +142,21 @@ public class AI_报纸僵尸 : MonoBehaviour
         // 防具临界点
         if (Data.防具类型 == 单位类型_防具.报纸)
         {
-            DragonBones.Slot Slot_ = Data.Data_Arm.armature.GetSlot("报纸1");
+            DragonBones.Slot 报纸 = Data.Data_Arm.armature.GetSlot("报纸1");
             if (Data.防具生命值 >= Data.防具生命值_上限 * 0.66f && Data.防具临界点 != 1)
             {
                 Data.防具临界点 = 1;
-                Slot_.displayIndex = 0;
+                报纸.displayIndex = 0;
             }
             if (Data.防具生命值 >= Data.防具生命值_上限 * 0.33f && Data.防具生命值 < Data.防具生命值_上限 * 0.66f && Data.防具临界点 != 2)
             {
                 Data.防具临界点 = 2;
-                Slot_.displayIndex = 1;
+                报纸.displayIndex = 1;
             }
             if (Data.防具生命值 < Data.防具生命值_上限 * 0.33f && Data.防具临界点 != 3)
             {
                 Data.防具临界点 = 3;
-                Slot_.displayIndex = 2;
+                报纸.displayIndex = 2;
             }
             // Once the armour hits zero, the fn animation starts. 攻击 refuses to change the
             // animation while it runs. The armour type is set to none so the block cannot fire
@@ -164,7 +164,7 @@ public class AI_报纸僵尸 : MonoBehaviour
             if (Data.防具生命值 <= 0 && Data.防具临界点 != -1)
             {
                 Data.防具临界点 = -1;
-                Slot_.displayIndex = -1;
+                报纸.displayIndex = -1;
                 Data.防具类型 = 单位类型_防具.无;
 
                 if (断肢音效.Count > 0)

@@ -47,16 +47,16 @@ public class AI_搏击僵尸 : MonoBehaviour
         if (Data.生命值 <= (Data.生命值_上限 - Data.生命值_临界点) * 0.66f + Data.生命值_临界点 && Data.临界点 < 1)
         {
             Data.临界点 = 1;
-            DragonBones.Slot OBJ = Data.Data_Arm.armature.GetSlot("绷带");
-            OBJ.displayIndex = 0;
-            OBJ.displayController = "none";
+            DragonBones.Slot 绷带 = Data.Data_Arm.armature.GetSlot("绷带");
+            绷带.displayIndex = 0;
+            绷带.displayController = "none";
         }
         if (Data.生命值 <= (Data.生命值_上限 - Data.生命值_临界点) * 0.33f + Data.生命值_临界点 && Data.临界点 < 2)
         {
             Data.临界点 = 2;
-            DragonBones.Slot OBJ = Data.Data_Arm.armature.GetSlot("绷带2");
-            OBJ.displayIndex = 0;
-            OBJ.displayController = "none";
+            DragonBones.Slot 绷带2 = Data.Data_Arm.armature.GetSlot("绷带2");
+            绷带2.displayIndex = 0;
+            绷带2.displayController = "none";
         }
         if (Data.生命值 <= Data.生命值_临界点 && Data.临界点 < 3)
         {
@@ -65,24 +65,24 @@ public class AI_搏击僵尸 : MonoBehaviour
             // 0.
             Data.临界点 = 3;
             Data.防具生命值 = 0;
-            DragonBones.Slot OBJ_1 = Data.Data_Arm.armature.GetSlot("头部");
-            OBJ_1.displayIndex = -1;
-            OBJ_1.displayController = "none";
-            DragonBones.Slot OBJ_2 = Data.Data_Arm.armature.GetSlot("嘴");
-            OBJ_2.displayIndex = -1;
-            OBJ_2.displayController = "none";
-            DragonBones.Slot OBJ_3 = Data.Data_Arm.armature.GetSlot("左眼");
-            OBJ_3.displayIndex = -1;
-            OBJ_3.displayController = "none";
-            DragonBones.Slot OBJ_4 = Data.Data_Arm.armature.GetSlot("右眼");
-            OBJ_4.displayIndex = -1;
-            OBJ_4.displayController = "none";
-            DragonBones.Slot OBJ_5 = Data.Data_Arm.armature.GetSlot("绷带");
-            OBJ_5.displayIndex = -1;
-            OBJ_5.displayController = "none";
-            DragonBones.Slot OBJ_6 = Data.Data_Arm.armature.GetSlot("绷带2");
-            OBJ_6.displayIndex = -1;
-            OBJ_6.displayController = "none";
+            DragonBones.Slot 头部 = Data.Data_Arm.armature.GetSlot("头部");
+            头部.displayIndex = -1;
+            头部.displayController = "none";
+            DragonBones.Slot 嘴 = Data.Data_Arm.armature.GetSlot("嘴");
+            嘴.displayIndex = -1;
+            嘴.displayController = "none";
+            DragonBones.Slot 左眼 = Data.Data_Arm.armature.GetSlot("左眼");
+            左眼.displayIndex = -1;
+            左眼.displayController = "none";
+            DragonBones.Slot 右眼 = Data.Data_Arm.armature.GetSlot("右眼");
+            右眼.displayIndex = -1;
+            右眼.displayController = "none";
+            DragonBones.Slot 绷带 = Data.Data_Arm.armature.GetSlot("绷带");
+            绷带.displayIndex = -1;
+            绷带.displayController = "none";
+            DragonBones.Slot 绷带2 = Data.Data_Arm.armature.GetSlot("绷带2");
+            绷带2.displayIndex = -1;
+            绷带2.displayController = "none";
             if (断肢音效.Count > 0)
             {
                 输出.音效(断肢音效[Random.Range(0, 断肢音效.Count)]);

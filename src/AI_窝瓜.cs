@@ -87,14 +87,14 @@ public class AI_窝瓜 : MonoBehaviour
             Data.目标 = null;
             // Only units sharing this unit's 编号 are scanned, so the squash never reaches into
             // other lanes.
-            List<GameObject> Data1 = Find.Data单位集(Data.编号);
-            for (int i = 0; i < Data1.Count; i++)
+            List<GameObject> 全部单位 = Find.Data单位集(Data.编号);
+            for (int i = 0; i < 全部单位.Count; i++)
             {
                 // Every candidate is compared with the current best rather than stopping at the
                 // first one, so the best target wins whatever the list order is.
-                if (判断_目标条件(Data1[i]) && 判断_目标距离(Data1[i]))
+                if (判断_目标条件(全部单位[i]) && 判断_目标距离(全部单位[i]))
                 {
-                    Data.目标 = Data1[i];
+                    Data.目标 = 全部单位[i];
                 }
             }
         }
@@ -189,15 +189,15 @@ public class AI_窝瓜 : MonoBehaviour
                     输出.音效(攻击音效[Random.Range(0, 攻击音效.Count)]);
                 }
 
-                List<GameObject> Data1 = Find.Data单位集(Data.编号);
-                for (int i = 0; i < Data1.Count; i++)
+                List<GameObject> 全部单位 = Find.Data单位集(Data.编号);
+                for (int i = 0; i < 全部单位.Count; i++)
                 {
                     // Damage hits every valid enemy within 1 unit of x at landing, not only the
                     // chosen target, so the splash can be narrower than 攻击范围 (1.5).
-                    if (判断_目标条件(Data1[i]) && Mathf.Abs(Data1[i].transform.position.x - transform.position.x) <= 1)
+                    if (判断_目标条件(全部单位[i]) && Mathf.Abs(全部单位[i].transform.position.x - transform.position.x) <= 1)
                     {
-                        输出.伤害(gameObject, Data1[i], 攻击力 * Data.倍数_攻击力, 攻击类型_伤害类型, 攻击类型_武器类型);
-                        输出.状态(Data1[i], 单位类型_状态.受到伤害, 0.25f);
+                        输出.伤害(gameObject, 全部单位[i], 攻击力 * Data.倍数_攻击力, 攻击类型_伤害类型, 攻击类型_武器类型);
+                        输出.状态(全部单位[i], 单位类型_状态.受到伤害, 0.25f);
                     }
                 }
                 break;
@@ -247,19 +247,19 @@ public class AI_窝瓜 : MonoBehaviour
         // the earlier one.
         if (Data.目标 != null && Obj != null)
         {
-            Data_单位属性 Data1_1 = Obj.GetComponent<Data_单位属性>();
-            Data_单位属性 Data1_2 = Data.目标.GetComponent<Data_单位属性>();
-            if (!Data1_1.是障碍物 && Data1_2.是障碍物)
+            Data_单位属性 NewData = Obj.GetComponent<Data_单位属性>();
+            Data_单位属性 OldData = Data.目标.GetComponent<Data_单位属性>();
+            if (!NewData.是障碍物 && OldData.是障碍物)
             {
                 return true;
             }
-            if (Data1_1.是障碍物 && !Data1_2.是障碍物)
+            if (NewData.是障碍物 && !OldData.是障碍物)
             {
                 return false;
             }
             // Distances are measured from Data.transform, which is assumed to be the same object
             // as this unit.
-            if (Vector2.Distance(Data1_1.transform.position, Data.transform.position) < Vector2.Distance(Data.目标.transform.position, Data.transform.position))
+            if (Vector2.Distance(NewData.transform.position, Data.transform.position) < Vector2.Distance(Data.目标.transform.position, Data.transform.position))
             {
                 return true;
             }

@@ -85,12 +85,12 @@ public class AI_豌豆射手 : MonoBehaviour
         if (攻击冷却 >= 攻击冷却_上限)
         {
             Data.目标 = null;
-            List<GameObject> Data1 = Find.Data单位集(Data.编号);
-            for (int i = 0; i < Data1.Count; i++)
+            List<GameObject> 全部单位 = Find.Data单位集(Data.编号);
+            for (int i = 0; i < 全部单位.Count; i++)
             {
-                if (判断_目标条件(Data1[i]))
+                if (判断_目标条件(全部单位[i]))
                 {
-                    Data.目标 = Data1[i];
+                    Data.目标 = 全部单位[i];
                     return;
                 }
             }

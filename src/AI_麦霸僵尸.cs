@@ -104,12 +104,12 @@ public class AI_麦霸僵尸 : MonoBehaviour
             // displayController to "none" keeps the animation from restoring them.
             Data.Data_Arm.armature.GetSlot("右胳膊").displayIndex = 1;
 
-            DragonBones.Slot Data1_1 = Data.Data_Arm.armature.GetSlot("右小胳膊");
-            Data1_1.displayIndex = -1;
-            Data1_1.displayController = "none";
-            DragonBones.Slot Data1_2 = Data.Data_Arm.armature.GetSlot("右手");
-            Data1_2.displayIndex = -1;
-            Data1_2.displayController = "none";
+            DragonBones.Slot 右小胳膊 = Data.Data_Arm.armature.GetSlot("右小胳膊");
+            右小胳膊.displayIndex = -1;
+            右小胳膊.displayController = "none";
+            DragonBones.Slot 右手 = Data.Data_Arm.armature.GetSlot("右手");
+            右手.displayIndex = -1;
+            右手.displayController = "none";
 
             if (断肢音效.Count > 0)
             {
@@ -119,14 +119,14 @@ public class AI_麦霸僵尸 : MonoBehaviour
             if (飞物_胳膊.Count > 0)
             {
                 GameObject Obj = Instantiate(Resources.Load<GameObject>("Obj_掉落物"), transform.position, Quaternion.identity);
-                Data_掉落物 Obj1 = Obj.GetComponent<Data_掉落物>();
-                Obj1.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_胳膊[Random.Range(0, 飞物_胳膊.Count)];
+                Data_掉落物 抛物 = Obj.GetComponent<Data_掉落物>();
+                抛物.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_胳膊[Random.Range(0, 飞物_胳膊.Count)];
                 Obj.transform.position = new Vector2(transform.position.x, transform.position.y + 0.4f * Data.尺寸);
-                Obj1.落点Y = transform.position.y;
-                Obj1.X速度 = Random.Range(-2f, 2f);
-                Obj1.Y速度 = Random.Range(1f, 2f);
-                Obj1.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);
-                Obj1.影子.localScale = new Vector2(Data.尺寸 * 1.5f, Data.尺寸 * 1);
+                抛物.落点Y = transform.position.y;
+                抛物.X速度 = Random.Range(-2f, 2f);
+                抛物.Y速度 = Random.Range(1f, 2f);
+                抛物.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);
+                抛物.影子.localScale = new Vector2(Data.尺寸 * 1.5f, Data.尺寸 * 1);
             }
         }
 
@@ -138,27 +138,27 @@ public class AI_麦霸僵尸 : MonoBehaviour
             Data.临界点 = 2;
             Data.防具生命值 = 0;
 
-            DragonBones.Slot Data1_3 = Data.Data_Arm.armature.GetSlot("头部");
-            Data1_3.displayIndex = -1;
-            Data1_3.displayController = "none";
-            DragonBones.Slot Data1_4 = Data.Data_Arm.armature.GetSlot("嘴");
-            Data1_4.displayIndex = -1;
-            Data1_4.displayController = "none";
-            DragonBones.Slot Data1_5 = Data.Data_Arm.armature.GetSlot("麦霸僵尸/嘴3");
-            Data1_5.displayIndex = -1;
-            Data1_5.displayController = "none";
-            DragonBones.Slot Data1_6 = Data.Data_Arm.armature.GetSlot("麦克风");
-            Data1_6.displayIndex = -1;
-            Data1_6.displayController = "none";
-            DragonBones.Slot Data1_7 = Data.Data_Arm.armature.GetSlot("麦克风线");
-            Data1_7.displayIndex = -1;
-            Data1_7.displayController = "none";
-            DragonBones.Slot Data1_8 = Data.Data_Arm.armature.GetSlot("眼镜");
-            Data1_8.displayIndex = -1;
-            Data1_8.displayController = "none";
-            DragonBones.Slot Data1_9 = Data.Data_Arm.armature.GetSlot("帽子");
-            Data1_9.displayIndex = -1;
-            Data1_9.displayController = "none";
+            DragonBones.Slot 头部 = Data.Data_Arm.armature.GetSlot("头部");
+            头部.displayIndex = -1;
+            头部.displayController = "none";
+            DragonBones.Slot 嘴 = Data.Data_Arm.armature.GetSlot("嘴");
+            嘴.displayIndex = -1;
+            嘴.displayController = "none";
+            DragonBones.Slot 嘴3 = Data.Data_Arm.armature.GetSlot("麦霸僵尸/嘴3");
+            嘴3.displayIndex = -1;
+            嘴3.displayController = "none";
+            DragonBones.Slot 麦克风 = Data.Data_Arm.armature.GetSlot("麦克风");
+            麦克风.displayIndex = -1;
+            麦克风.displayController = "none";
+            DragonBones.Slot 麦克风线 = Data.Data_Arm.armature.GetSlot("麦克风线");
+            麦克风线.displayIndex = -1;
+            麦克风线.displayController = "none";
+            DragonBones.Slot 眼镜 = Data.Data_Arm.armature.GetSlot("眼镜");
+            眼镜.displayIndex = -1;
+            眼镜.displayController = "none";
+            DragonBones.Slot 帽子 = Data.Data_Arm.armature.GetSlot("帽子");
+            帽子.displayIndex = -1;
+            帽子.displayController = "none";
 
             if (断肢音效.Count > 0)
             {
@@ -168,14 +168,14 @@ public class AI_麦霸僵尸 : MonoBehaviour
             if (飞物_头部.Count > 0)
             {
                 GameObject Obj = Instantiate(Resources.Load<GameObject>("Obj_掉落物"), transform.position, Quaternion.identity);
-                Data_掉落物 Obj1 = Obj.GetComponent<Data_掉落物>();
-                Obj1.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_头部[Random.Range(0, 飞物_头部.Count)];
+                Data_掉落物 抛物 = Obj.GetComponent<Data_掉落物>();
+                抛物.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_头部[Random.Range(0, 飞物_头部.Count)];
                 Obj.transform.position = new Vector2(transform.position.x, transform.position.y + 0.9f * Data.尺寸);
-                Obj1.落点Y = transform.position.y;
-                Obj1.X速度 = Random.Range(-2f, 2f);
-                Obj1.Y速度 = Random.Range(1f, 2f);
-                Obj1.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);
-                Obj1.影子.localScale = new Vector2(Data.尺寸 * 3, Data.尺寸 * 1.5f);
+                抛物.落点Y = transform.position.y;
+                抛物.X速度 = Random.Range(-2f, 2f);
+                抛物.Y速度 = Random.Range(1f, 2f);
+                抛物.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);
+                抛物.影子.localScale = new Vector2(Data.尺寸 * 3, Data.尺寸 * 1.5f);
             }
         }
 
@@ -202,16 +202,16 @@ public class AI_麦霸僵尸 : MonoBehaviour
     private void 检索目标()
     {
         Data.目标 = null;
-        List<GameObject> Data1 = Find.Data单位集(Data.编号);
+        List<GameObject> 全部单位 = Find.Data单位集(Data.编号);
         // The search covers this lane and the lanes at 编号±1; the first match wins, so the same
         // lane is preferred.
-        Data1.AddRange(Find.Data单位集(Data.编号 + 1));
-        Data1.AddRange(Find.Data单位集(Data.编号 - 1));
-        for (int i = 0; i < Data1.Count; i++)
+        全部单位.AddRange(Find.Data单位集(Data.编号 + 1));
+        全部单位.AddRange(Find.Data单位集(Data.编号 - 1));
+        for (int i = 0; i < 全部单位.Count; i++)
         {
-            if (判断_目标条件(Data1[i]))
+            if (判断_目标条件(全部单位[i]))
             {
-                Data.目标 = Data1[i];
+                Data.目标 = 全部单位[i];
                 return;
             }
         }
@@ -307,18 +307,18 @@ public class AI_麦霸僵尸 : MonoBehaviour
                 if (Data.生命值 > Data.生命值_临界点)
                 {
                     Data.目标 = null;
-                    List<GameObject> Data1 = Find.Data单位集(Data.编号);
-                    Data1.AddRange(Find.Data单位集(Data.编号 + 1));
-                    Data1.AddRange(Find.Data单位集(Data.编号 - 1));
-                    for (int i = 0; i < Data1.Count; i++)
+                    List<GameObject> 全部单位 = Find.Data单位集(Data.编号);
+                    全部单位.AddRange(Find.Data单位集(Data.编号 + 1));
+                    全部单位.AddRange(Find.Data单位集(Data.编号 - 1));
+                    for (int i = 0; i < 全部单位.Count; i++)
                     {
                         // The hit uses 1.2× the targeting range, so a target that steps
                         // slightly away during the swing is still struck. Every enemy in the
                         // three lanes within that range is hit.
-                        if (判断_目标条件2(Data1[i]))
+                        if (判断_目标条件2(全部单位[i]))
                         {
-                            输出.伤害(gameObject, Data1[i], 攻击力, 攻击类型_伤害类型, 攻击类型_武器类型);
-                            输出.状态(Data1[i], 单位类型_状态.受到伤害, 0.25f);
+                            输出.伤害(gameObject, 全部单位[i], 攻击力, 攻击类型_伤害类型, 攻击类型_武器类型);
+                            输出.状态(全部单位[i], 单位类型_状态.受到伤害, 0.25f);
                         }
                     }
                 }
