@@ -56,12 +56,12 @@ public class AI_普通僵尸 : MonoBehaviour
         {
             Data.临界点 = 1;
             Data.Data_Arm.armature.GetSlot("右胳膊").displayIndex = 1;
-            Slot r小胳膊 = Data.Data_Arm.armature.GetSlot("右小胳膊");
-            r小胳膊.displayIndex = -1;
-            r小胳膊.displayController = "none";
-            Slot r手 = Data.Data_Arm.armature.GetSlot("右手");
-            r手.displayIndex = -1;
-            r手.displayController = "none";
+            Slot 右小胳膊 = Data.Data_Arm.armature.GetSlot("右小胳膊");
+            右小胳膊.displayIndex = -1;
+            右小胳膊.displayController = "none";
+            Slot 右手 = Data.Data_Arm.armature.GetSlot("右手");
+            右手.displayIndex = -1;
+            右手.displayController = "none";
 
             if (断肢音效.Count > 0)
             {

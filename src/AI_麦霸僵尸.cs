@@ -315,7 +315,7 @@ public class AI_麦霸僵尸 : MonoBehaviour
                         // The hit uses 1.2× the targeting range, so a target that steps
                         // slightly away during the swing is still struck. Every enemy in the
                         // three lanes within that range is hit.
-                        if (判断_目标条件2(全部单位[i]))
+                        if (判断_命中条件(全部单位[i]))
                         {
                             输出.伤害(gameObject, 全部单位[i], 攻击力, 攻击类型_伤害类型, 攻击类型_武器类型);
                             输出.状态(全部单位[i], 单位类型_状态.受到伤害, 0.25f);
@@ -368,7 +368,7 @@ public class AI_麦霸僵尸 : MonoBehaviour
         return false;
     }
 
-    private bool 判断_目标条件2(GameObject Obj)
+    private bool 判断_命中条件(GameObject Obj)
     {
         if (Obj != null)
         {
